@@ -354,12 +354,15 @@ public class UICreateDesk2 : MonoBehaviour
         from.AddField("bnear", "0");
         Debug.Log("牛牛类型#选庄类型#倍率类型#底分#局数#钻石#支付类型#ip限制#上庄底分#特殊牌型#癞子#开始后禁止加入");
         // Fields are joined with '#' in this order: play type, banker, rate, base score, rounds,
-        // diamonds, pay type, and a fixed "0". For example, 6, "2", "1", "1", "10", "3", "1" gives
-        // "6#2#1#1#10#3#1#0".
+        // diamonds, pay type, a fixed "0" for the ip limit, banker base score, special patterns,
+        // wildcards and ban-entry-after-start. For example, 6, "2", "1", "1", "10", "3", "1" with
+        // nothing else chosen gives "6#2#1#1#10#3#1#0#0#0#0#0".
         string args = GameSDK.playType + "#" + lsBankerArray[bankerIndex] + "#" + lsRateTypeArray[rateIndex] + "#"
                       + lsDifen[difenIndex] + "#" + lsJushu[jushuIndex] + "#"
                       + (paytypeIndex == 0 ? lsYuanbao[jushuIndex] : lsAAYuanbao[jushuIndex]) + "#"
-                      + lsPayType[paytypeIndex] + "#" + "0";
+                      + lsPayType[paytypeIndex] + "#" + "0" + "#"
+                      + baseScoreIndex + "#" + GetSpecialPatternSetting() + "#" + GetLaiziSetting() + "#"
+                      + (togBanEnterWhileStart.value ? 1 : 0);
 
         Debug.Log("发送创建房间数据:" + args);
         from.AddField("arguments", args);
@@ -670,7 +673,7 @@ public class UICreateDesk2 : MonoBehaviour
             ToggleOnClick(togRateType[rateIndex].gameObject);
 
             //设置默认支付类型
-            string defaultPayType = defaultArgs.Length > 6 ? defaultArgs[6] : "0";
+            string defaultPayType = defaultArgs.Length > 6 ? defaultArgs[6] : "1";
             paytypeIndex = int.Parse(defaultPayType) - 1;
             ToggleOnClick(togPayType[paytypeIndex].gameObject);
         }
@@ -693,8 +696,8 @@ public class UICreateDesk2 : MonoBehaviour
     }
 
     /// <summary>
-    /// Packs the three toggles into bits, first toggle highest, shifting after every toggle
-    /// including the last; on, off, on gives 1, 2, 2, 4, 5, 10, so the result is 10.
+    /// Packs the three toggles into bits, first toggle highest, shifting between toggles; on, off,
+    /// on gives 1, 2, 2, 4, 5, so the result is 5.
     /// </summary>
     private int GetSpecialPatternSetting()
     {
@@ -702,7 +705,7 @@ public class UICreateDesk2 : MonoBehaviour
         for (int i = 0; i < togSpecialPatternType.Length; i++)
         {
             value += togSpecialPatternType[i].value ? 1 : 0;
-            if (i < togSpecialPatternType.Length)
+            if (i < togSpecialPatternType.Length - 1)
             {
                 value <<= 1;
             }
@@ -711,8 +714,7 @@ public class UICreateDesk2 : MonoBehaviour
     }
 
     /// <summary>
-    /// Same packing for the two toggles; the shift runs after both, so both on gives 1, 2, 3, 6 and
-    /// the result is 6.
+    /// Same packing for the two toggles; both on gives 1, 2, 3, so the result is 3.
     /// </summary>
     int GetLaiziSetting()
     {
@@ -720,7 +722,7 @@ public class UICreateDesk2 : MonoBehaviour
         for (int i = 0; i < togLaizi.Length; i++)
         {
             value += togLaizi[i].value ? 1 : 0;
-            if (i < togSpecialPatternType.Length)
+            if (i < togLaizi.Length - 1)
             {
                 value <<= 1;
             }

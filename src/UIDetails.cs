@@ -436,6 +436,13 @@ public class UIDetails : MonoBehaviour
 
     private void RequestReplay(string juhao)
     {
+        _UILoadWait.ShowWaitingMsg("加载数据中...", 15f, new ExeFunction(() =>
+        {
+            _UILoadWait.HideUI();
+        }));
+        WWWForm form = new WWWForm();
+        form.AddField("round", juhao);
+        StartCoroutine(ReplayIE(GameConfig.URL_GetReplay, form));
     }
 
     /// <summary>

@@ -18,8 +18,8 @@ public class GameServer
     public int HttpPort { get; }
     public int TcpPort => ((IPEndPoint)tcp.LocalEndpoint).Port;
 
-    /// <summary>The arguments of each createTable request, and each line the TCP port received.</summary>
-    public readonly List<string> Arguments = new List<string>();
+    /// <summary>Each request's path and form, and each line the TCP port received.</summary>
+    public readonly List<string> Requests = new List<string>();
     public readonly List<string> Messages = new List<string>();
 
     /// <summary>Ports of 0 take free ones.</summary>
@@ -79,7 +79,8 @@ public class GameServer
     {
         var query = request.QueryString;
         var form = HttpUtility.ParseQueryString(new StreamReader(request.InputStream).ReadToEnd());
-        Console.WriteLine(request.HttpMethod + " " + request.Url.AbsolutePath + " " + form);
+        Requests.Add(request.Url.AbsolutePath + " " + HttpUtility.UrlDecode(form.ToString()));
+        Console.WriteLine(request.HttpMethod + " " + Requests[Requests.Count - 1]);
         switch (request.Url.AbsolutePath)
         {
             case "/api/games/getConfigs":
@@ -106,7 +107,6 @@ public class GameServer
     JsonNode CreateTable(string username, string arguments)
     {
         Console.WriteLine("createTable username=" + username + " arguments=" + arguments);
-        Arguments.Add(arguments);
         int cost = int.Parse(arguments.Split('#')[5]);
         int diamonds = (int?)data["diamonds"][username] ?? 0;
         if (diamonds < cost)
