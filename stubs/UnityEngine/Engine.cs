@@ -137,8 +137,15 @@ namespace UnityEngine
         internal static void Invoke(Component c, string methodName)
         {
             MethodInfo m = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            if (m != null)
-                m.Invoke(c, null);
+            try
+            {
+                if (m != null)
+                    m.Invoke(c, null);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogError(e.InnerException);
+            }
         }
 
         /// <summary>Wakes the behaviours that have become active in the hierarchy and stops the coroutines of those that are not.</summary>
@@ -270,10 +277,19 @@ namespace UnityEngine
             Step(routine);
         }
 
+        /// <summary>As in Unity, an exception in a script is logged and ends only that routine.</summary>
         internal void Step(IEnumerator routine)
         {
-            if (!routine.MoveNext())
-                coroutines.Remove(routine);
+            try
+            {
+                if (routine.MoveNext())
+                    return;
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e);
+            }
+            coroutines.Remove(routine);
         }
 
         public void StopAllCoroutines()
