@@ -67,7 +67,7 @@ public static class Scene
     {
         GameObject go = t.gameObject;
         UILabel label = go.GetComponent<UILabel>();
-        if (label != null && label.text != string.Empty)
+        if (label != null && !string.IsNullOrEmpty(label.text))
             text.AppendLine(path + " label \"" + label.text + "\" " + Hex(label.color));
         UIToggle toggle = go.GetComponent<UIToggle>();
         if (toggle != null)

@@ -27,7 +27,7 @@ public sealed class TestScene : IDisposable
     }
 
     /// <summary>A responder of the test's own on the server's address: createTable answers the given code.</summary>
-    public TestScene(string config, string createResult, params string[] layouts) : this("{}", layouts)
+    public TestScene(string config, string createResult, string[] layouts) : this("{}", layouts)
     {
         Server.Stop();
         responder = new HttpListener();
