@@ -61,6 +61,8 @@ while ((line = Console.ReadLine()) != null)
         case "click":
             if (Scene.Find(words[1]) == null)
                 Console.WriteLine("no object " + words[1]);
+            else if (!Scene.Find(words[1]).gameObject.activeInHierarchy)
+                Console.WriteLine("not shown: " + words[1]);
             else
                 Scene.Click(words[1]);
             break;
