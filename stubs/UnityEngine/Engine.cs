@@ -310,9 +310,7 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.NextFrame();
-            List<MonoBehaviour> all = new List<MonoBehaviour>();
-            foreach (GameObject root in GameObject.roots.ToArray())
-                GameObject.Collect(root, all);
+            List<MonoBehaviour> all = Behaviours();
             foreach (MonoBehaviour b in all)
             {
                 if (!b.started && b.gameObject.activeInHierarchy)
@@ -355,15 +353,14 @@ namespace UnityEngine
                 Run(0);
         }
 
-        public static bool Busy
+        public static bool Busy => WWW.InFlight || Behaviours().Exists(b => b.coroutines.Count > 0);
+
+        static List<MonoBehaviour> Behaviours()
         {
-            get
-            {
-                List<MonoBehaviour> all = new List<MonoBehaviour>();
-                foreach (GameObject root in GameObject.roots)
-                    GameObject.Collect(root, all);
-                return WWW.InFlight || all.Exists(b => b.coroutines.Count > 0);
-            }
+            List<MonoBehaviour> all = new List<MonoBehaviour>();
+            foreach (GameObject root in GameObject.roots.ToArray())
+                GameObject.Collect(root, all);
+            return all;
         }
     }
 }
