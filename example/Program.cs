@@ -59,9 +59,10 @@ while ((line = Console.ReadLine()) != null)
             details.LoadDetail(words[1], totals);
             break;
         case "click":
-            if (Scene.Find(words[1]) == null)
+            Transform target = Scene.Find(words[1]);
+            if (target == null)
                 Console.WriteLine("no object " + words[1]);
-            else if (!Scene.Find(words[1]).gameObject.activeInHierarchy)
+            else if (!target.gameObject.activeInHierarchy)
                 Console.WriteLine("not shown: " + words[1]);
             else
                 Scene.Click(words[1]);
