@@ -64,8 +64,8 @@ public class AutoLogin
         //返回账号密码
 
         string account = LowerStr;
-        //密码明文
-        string pwdmingwen = "s" + LowerStr;
+        //密码明文：与帐号无关的随机串
+        string pwdmingwen = "s" + RandomNumberGenerator.GetString("0123456789abcdefghijklmnopqrstuv", 7);
         int randicon = rand() % (12) + 1;
         int randsex = rand() % (2);
 
@@ -87,7 +87,7 @@ public class AutoLogin
     static long ip2long(string ip)
     {
         string ipLong = string.Empty;
-        if (null != ip && ipLong != string.Empty)
+        if (null != ip && ip != string.Empty)
         {
             string[] ipNums = ip.Split('.');
             for (int i = 0; i < ipNums.Length; i++)
@@ -122,7 +122,7 @@ public class AutoLogin
             IPAddress[] ipadrlist = Dns.GetHostAddresses(name);
             foreach (IPAddress ipa in ipadrlist)
             {
-                if (ipa != null)
+                if (ipa.AddressFamily == AddressFamily.InterNetwork)
                 {
                     ipv4 = ipa.ToString();
                     break;

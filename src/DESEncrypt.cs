@@ -21,7 +21,7 @@ public class DESEncrypt
         DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
         DES.Mode = CipherMode.ECB;
         DES.Padding = PaddingMode.PKCS7;
-        byte[] inputByteArray = Encoding.Default.GetBytes(input);
+        byte[] inputByteArray = Encoding.UTF8.GetBytes(input);
         MemoryStream ms = new MemoryStream();
         DES.Key = Encoding.ASCII.GetBytes(KEY);
         DES.IV = Encoding.ASCII.GetBytes(KEY);

@@ -16,7 +16,7 @@ public class GameSDK
     public static string lsDefault;
     public static string lsPayType;
     public static string lsAAYuanbao;
-    public static string lsBaseScore;
+    public static string lsBaseScore = string.Empty;
 
     /// <summary>
     /// 用户 id 作为服务器的用户名

@@ -6,12 +6,13 @@ public class UIAdjust : MonoBehaviour {
     //标准宽/高
     private float standardRatio = 16f / 9f;
     //当前宽/高
-    private float width = Screen.width;
-    private float height = Screen.height;
+    private float width;
+    private float height;
 
     void Awake()
     {
-
+        width = Screen.width;
+        height = Screen.height;
     }
 
     // Use this for initialization

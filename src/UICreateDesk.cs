@@ -103,10 +103,15 @@ public class UICreateDesk : MonoBehaviour
     {
         gameObject.SetActive(true);
         // The configuration is fetched only while the cached default string is empty, so later
-        // openings reuse the values already stored in GameSDK.
+        // openings reuse the values already stored in GameSDK; a panel that has not filled its
+        // lists yet fills them from those values.
         if (string.IsNullOrEmpty(GameSDK.lsDefault))
         {
             LoadDeskConfig();
+        }
+        else if (lsDifen.Count == 0)
+        {
+            SetDefaultDeskConfig();
         }
     }
 
@@ -150,9 +155,9 @@ public class UICreateDesk : MonoBehaviour
 
         _UILoadWait.HideUI();
         Debug.Log("LoadDeskConfig:" + www.text);
-        // An empty body is taken as a failed request; a non-empty body that is not "200" or has no
-        // records only hides the wait indicator and shows no message.
-        if (!string.IsNullOrEmpty(www.text))
+        // An error or an empty body is taken as a failed request; a body that is not "200" or has
+        // no records only hides the wait indicator and shows no message.
+        if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
         {
             JsonData jsd = JsonMapper.ToObject(www.text);
             string result = jsd["result"].ToString();
@@ -170,13 +175,12 @@ public class UICreateDesk : MonoBehaviour
                             {
                                 JsonData jsdList = jsdArray[i];
                                 string playType = jsdList["type"].ToString();
-                                // Each record overwrites GameSDK.playType, so the last record's
-                                // type is what is later sent when creating a table.
-                                GameSDK.playType = playType;
-                                // Only type 6 carries the option strings; other types are just
-                                // logged and leave the cached strings unchanged.
+                                // Only type 6 carries the option strings and is the type sent when
+                                // creating a table; other types are just logged and leave the
+                                // cached values unchanged.
                                 if (int.Parse(playType) == 6)
                                 {
+                                    GameSDK.playType = playType;
                                     GameSDK.lsDifen = jsdList["args1"].ToString();
                                     GameSDK.lsJushu = jsdList["args2"].ToString();
                                     GameSDK.lsYuanbao = jsdList["args3"].ToString();
@@ -429,8 +433,11 @@ public class UICreateDesk : MonoBehaviour
     void CreatDeskOnClick(GameObject go)
     {
         SoundHelper.Self.PlayOneShot("btnclick", SoundType.uiSound, 0);
+        // If no reply arrives within 15 seconds, the request is abandoned, so a late reply neither
+        // joins nor shows the table.
         _UILoadWait.ShowWaitingMsg(string.Empty, 15, delegate ()
         {
+            StopAllCoroutines();
             UIMsgBox.ShowMsgBox("[7D2F00FF]网络连接异常，无法创建房间。请检查网络连接[-]");
             _UILoadWait.HideUI();
         });

@@ -140,10 +140,15 @@ public class UICreateDesk2 : MonoBehaviour
     public void Show()
     {
         gameObject.SetActive(true);
-        // Config is fetched only while lsDefault is empty.
+        // Config is fetched only while lsDefault is empty; a dialog that has not filled its lists
+        // yet fills them from the cached values.
         if (string.IsNullOrEmpty(GameSDK.lsDefault))//判断是否进游戏赋值结果,没赋值，重新请求
         {
             LoadDeskConfig();
+        }
+        else if (lsDifen.Count == 0)
+        {
+            SetDefaultDeskConfig();
         }
     }
 
@@ -160,10 +165,11 @@ public class UICreateDesk2 : MonoBehaviour
     void CreatDeskOnClick(GameObject go)
     {   
         SoundHelper.Self.PlayOneShot("btnclick", SoundType.uiSound);
-        // If no reply comes within 15 seconds, the network error is shown and the wait indicator
-        // is removed.
+        // If no reply comes within 15 seconds, the request is dropped, the network error is shown
+        // and the wait indicator is removed.
         _UILoadWait.ShowWaitingMsg("", 15f, () =>
         {
+            StopAllCoroutines();
             UIMsgBox.ShowMsgBox("[7D2F00FF]" + "网络连接异常，无法创建房间。请检查网络连接" + "[-]");
 
             _UILoadWait.HideUI();
@@ -353,11 +359,11 @@ public class UICreateDesk2 : MonoBehaviour
         from.AddField("tableName", "0");
         from.AddField("bnear", "0");
         Debug.Log("牛牛类型#选庄类型#倍率类型#底分#局数#钻石#支付类型#ip限制#上庄底分#特殊牌型#癞子#开始后禁止加入");
-        // Fields are joined with '#' in this order: play type, banker, rate, base score, rounds,
-        // diamonds, pay type, a fixed "0" for the ip limit, banker base score, special patterns,
-        // wildcards and ban-entry-after-start. For example, 6, "2", "1", "1", "10", "3", "1" with
+        // Fields are joined with '#' in this order: play type, banker (the chosen rule's toggle
+        // index, which is its type), rate, base score, rounds, diamonds, pay type, a fixed "0" for
+        // the ip limit, banker base score, special patterns, wildcards and ban-entry-after-start. For example, 6, "2", "1", "1", "10", "3", "1" with
         // nothing else chosen gives "6#2#1#1#10#3#1#0#0#0#0#0".
-        string args = GameSDK.playType + "#" + lsBankerArray[bankerIndex] + "#" + lsRateTypeArray[rateIndex] + "#"
+        string args = GameSDK.playType + "#" + bankerIndex + "#" + lsRateTypeArray[rateIndex] + "#"
                       + lsDifen[difenIndex] + "#" + lsJushu[jushuIndex] + "#"
                       + (paytypeIndex == 0 ? lsYuanbao[jushuIndex] : lsAAYuanbao[jushuIndex]) + "#"
                       + lsPayType[paytypeIndex] + "#" + "0" + "#"
@@ -451,9 +457,9 @@ public class UICreateDesk2 : MonoBehaviour
         yield return www;
         _UILoadWait.HideUI();
         Debug.Log("LoadDeskConfig:" + www.text);
-        // Only an empty body counts as a failed load; a non-200 result or an empty record list
-        // leaves the dialog open with no defaults set.
-        if (!string.IsNullOrEmpty(www.text))
+        // Only an error or an empty body counts as a failed load; a non-200 result or an empty
+        // record list leaves the dialog open with no defaults set.
+        if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
         {
             // type      房间类型
             // args1     底分
@@ -478,11 +484,10 @@ public class UICreateDesk2 : MonoBehaviour
                         JsonData jsd = jsdList[i];
                         //获取类型
                         string playType = jsd["type"].ToString();
-                        // playType is overwritten for every record, so the last record's type is
-                        // the one sent on creation. Only type 6 fills the option strings.
-                        GameSDK.playType = playType;
+                        // Only type 6 fills the option strings and is the type sent on creation.
                         if (int.Parse(playType) == 6)
                         {
+                            GameSDK.playType = playType;
                             GameSDK.lsDifen = jsd["args1"].ToString();
                             GameSDK.lsJushu = jsd["args2"].ToString();
                             GameSDK.lsYuanbao = jsd["args3"].ToString();

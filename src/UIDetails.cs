@@ -116,8 +116,9 @@ public class UIDetails : MonoBehaviour
         if (isShow)
         {
             // Stops pending requests and animations so a late reply cannot fill a panel that is
-            // already hidden.
+            // already hidden, and clears the flag that a stopped animation would have cleared.
             StopAllCoroutines();
+            isLerping = false;
             _UILoadWait.HideUI();
             Clear();
             gameObject.SetActive(false);
@@ -306,6 +307,14 @@ public class UIDetails : MonoBehaviour
                         }
                         lsDetailsItems[indexItem].SetRoundDetail(detail);
                     }
+                    else
+                    {
+                        lsDetailsItems[indexItem].objLoadFail.SetActive(true);
+                    }
+                }
+                else
+                {
+                    lsDetailsItems[indexItem].objLoadFail.SetActive(true);
                 }
             }
             else
@@ -421,6 +430,7 @@ public class UIDetails : MonoBehaviour
         for (int i = 0; i < nameLabel.Length; i++)
         {
             nameLabel[i].text = string.Empty;
+            lbTotalScore[i].text = string.Empty;
         }
         for (int i = 0; i < lsDetailsItems.Count; i++)
         {
@@ -460,7 +470,7 @@ public class UIDetails : MonoBehaviour
         Debug.Log("ReplayIE url=" + url);
         Debug.Log("DetReplayIEailsIE result=" + www.text);
 
-        if (!string.IsNullOrEmpty(www.text))
+        if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
         {
             JsonData jsdArray = JsonMapper.ToObject(www.text);
             string result = jsdArray["result"].ToString();
@@ -488,8 +498,9 @@ public class UIDetails : MonoBehaviour
         {
             lsDetailsItems[index].SetArrow(false);
             lsDetailsItems[index].SetDetail(false);
-            StartCoroutine(LerpCloseText(lsDetailsItems[index].spBg, iCloseDetailHeight, fCloseDetailTime, () => { }));
-            iCurIndex = -1;
+            // The row stays current until it has closed, so a Clear during the animation still
+            // moves the rows below it back.
+            StartCoroutine(LerpCloseText(lsDetailsItems[index].spBg, iCloseDetailHeight, fCloseDetailTime, () => { iCurIndex = -1; }));
         }
         else
         {
@@ -613,7 +624,7 @@ public class UIDetails : MonoBehaviour
         {
             curTime += Time.deltaTime;
             float rate = curTime / totalTime;
-            int h = (int)(height - height * rate);
+            int h = (int)((height - _height) * (1 - rate));
             if (h < 0)
             {
                 h = 0;

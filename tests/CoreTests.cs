@@ -15,15 +15,19 @@ public class CoreTests
     }
 
     [Fact]
-    public void AutoCreateAccountGivesFiveFields()
+    public void AutoCreateAccountGivesFiveFieldsFromTheLocalAddressAndARandomPassword()
     {
         string[] fields = AutoLogin.AutoCreateAccount().Split('|');
         Assert.Equal(5, fields.Length);
         Assert.Equal(7, fields[0].Length);
         Assert.Equal(fields[0].Substring(0, 6), fields[1]);
-        Assert.Equal("s" + fields[0], fields[2]);
+        Assert.Matches("^s[0-9a-v]{7}$", fields[2]);
+        Assert.NotEqual("s" + fields[0], fields[2]);
         Assert.InRange(int.Parse(fields[3]), 0, 1);
         Assert.InRange(int.Parse(fields[4]), 1, 12);
+        // Without an address the account would be 255255255255 plus up to 9999, kept to its last 7 base-32 digits.
+        long account = fields[0].Aggregate(0L, (n, c) => n * 32 + (c <= '9' ? c - '0' : c - 'a' + 10));
+        Assert.NotInRange(account, 14737086679L, 14737096678L);
     }
 
     [Fact]

@@ -10,10 +10,10 @@ public class CreateDeskTests
 
     static readonly string[] Panels = { "SoundHelper", "UIMsgBox", "UIShop", "UIPatternTip" };
 
-    static TestScene Open(string dialog, string data, string createResult = null)
+    static TestScene Open(string dialog, string data, string createResult = null, int createDelay = 0)
     {
         string[] layouts = Panels.Append(dialog).ToArray();
-        TestScene scene = createResult == null ? new TestScene(data, layouts) : new TestScene(Config, createResult, layouts);
+        TestScene scene = createResult == null ? new TestScene(data, layouts) : new TestScene(Config, createResult, layouts, createDelay);
         Scene.Find(dialog).gameObject.SendMessage("Show");
         Host.RunWhileBusy();
         return scene;
@@ -97,5 +97,39 @@ public class CreateDeskTests
         Host.RunWhileBusy();
         Assert.False(TestScene.Active(dialog));
         Assert.Equal("[7D2F00FF]读取房间配置失败[-]", TestScene.Text("UIMsgBox/Label"));
+    }
+
+    [Theory]
+    [InlineData("UICreateDesk", "6#0#1#2#10#3#1#0")]
+    [InlineData("UICreateDesk2", "6#0#1#2#10#3#1#0#0#0#0#0")]
+    public void DialogMadeAgainAfterTheOptionsAreCachedFillsItsListsFromThem(string dialog, string arguments)
+    {
+        using TestScene scene = Open(dialog, Data(100));
+        Scene.Load(dialog);
+        Scene.Find(dialog).gameObject.SendMessage("Show");
+        Assert.Equal("5/10", TestScene.Text(dialog + "/Difen/difen2/Label"));
+        Scene.Click(dialog + "/BtnCreat");
+        Assert.EndsWith("arguments=" + arguments, scene.Server.Requests.Last());
+    }
+
+    [Fact]
+    public void BankerRulesWithAGapSendTheChosenRule()
+    {
+        using TestScene scene = Open("UICreateDesk2", Data(100).Replace("0#1#2#3", "0#2"));
+        Assert.False(TestScene.Active("UICreateDesk2/Left/BankerRule/rule1"));
+        Scene.Click("UICreateDesk2/Left/BankerRule/rule2");
+        Scene.Click("UICreateDesk2/BtnCreat");
+        Assert.EndsWith("arguments=6#2#1#2#10#3#1#0#0#0#0#0", scene.Server.Requests.Last());
+    }
+
+    [Theory]
+    [InlineData("UICreateDesk")]
+    [InlineData("UICreateDesk2")]
+    public void ReplyAfterTheTimeoutDoesNotJoinTheTable(string dialog)
+    {
+        using TestScene scene = Open(dialog, null, "200", 16000);
+        Scene.Click(dialog + "/BtnCreat");
+        Assert.Equal("[7D2F00FF]网络连接异常，无法创建房间。请检查网络连接[-]", TestScene.Text("UIMsgBox/Label"));
+        Assert.True(string.IsNullOrEmpty(TestScene.Text("UIPatternTip/Label")));
     }
 }

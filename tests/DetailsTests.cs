@@ -97,4 +97,21 @@ public class DetailsTests
         Assert.True(Scene.Find(Grid + "0/Detail/LoadFail").gameObject.activeSelf);
         Assert.True(TestScene.Active(Grid + "0/Detail"));
     }
+
+    [Fact]
+    public void HidingDuringACloseLeavesTheRowsInPlaceAndClickable()
+    {
+        using TestScene scene = Load("T1");
+        Scene.Click(Grid + "0/BtnDetail");
+        Scene.Find(Grid + "0/BtnDetail").gameObject.SendMessage("OnClick");
+        Host.Frame();
+        UIDetails details = TestScene.Get<UIDetails>("UIRecords/UIDetails");
+        details.Hide();
+        details.LoadDetail("T1", new CombateItemData());
+        Host.RunWhileBusy();
+        Assert.Equal(new[] { 0f, -70f, -140f }, new[] { 0, 1, 2 }.Select(Y));
+        Scene.Click(Grid + "0/BtnDetail");
+        Assert.Equal(190, TestScene.Get<UISprite>(Grid + "0/Bg").height);
+        Assert.Equal(new[] { 0f, -190f, -260f }, new[] { 0, 1, 2 }.Select(Y));
+    }
 }

@@ -26,8 +26,8 @@ public sealed class TestScene : IDisposable
         Scene.Load(layouts);
     }
 
-    /// <summary>A responder of the test's own on the server's address: createTable answers the given code.</summary>
-    public TestScene(string config, string createResult, string[] layouts) : this("{}", layouts)
+    /// <summary>A responder of the test's own on the server's address: createTable answers the given code and a table key, after the given delay.</summary>
+    public TestScene(string config, string createResult, string[] layouts, int createDelay = 0) : this("{}", layouts)
     {
         Server.Stop();
         responder = new HttpListener();
@@ -38,7 +38,10 @@ public sealed class TestScene : IDisposable
             while (responder.IsListening)
             {
                 var context = await responder.GetContextAsync();
-                string body = context.Request.Url.AbsolutePath.EndsWith("getConfigs") ? "{\"result\":200,\"record\":[" + config + "]}" : "{\"result\":\"" + createResult + "\"}";
+                bool configs = context.Request.Url.AbsolutePath.EndsWith("getConfigs");
+                string body = configs ? "{\"result\":200,\"record\":[" + config + "]}" : "{\"result\":\"" + createResult + "\",\"record\":\"100003\"}";
+                if (!configs)
+                    await Task.Delay(createDelay);
                 context.Response.OutputStream.Write(Encoding.UTF8.GetBytes(body));
                 context.Response.Close();
             }
