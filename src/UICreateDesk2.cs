@@ -47,7 +47,6 @@ public class UICreateDesk2 : MonoBehaviour
     private List<string> lsBankerBaseScore = new List<string>();
     private List<string> lsRateTypeArray = new List<string>();
     private List<string> lsIpLimit = new List<string>();
-    private List<string> lsBankerArray = new List<string>();
     private List<string> lsPayType = new List<string>();
 
     private LoadWaitMsg _UILoadWait;
@@ -361,8 +360,9 @@ public class UICreateDesk2 : MonoBehaviour
         Debug.Log("牛牛类型#选庄类型#倍率类型#底分#局数#钻石#支付类型#ip限制#上庄底分#特殊牌型#癞子#开始后禁止加入");
         // Fields are joined with '#' in this order: play type, banker (the chosen rule's toggle
         // index, which is its type), rate, base score, rounds, diamonds, pay type, a fixed "0" for
-        // the ip limit, banker base score, special patterns, wildcards and ban-entry-after-start. For example, 6, "2", "1", "1", "10", "3", "1" with
-        // nothing else chosen gives "6#2#1#1#10#3#1#0#0#0#0#0".
+        // the ip limit, banker base score, special patterns, wildcards and ban-entry-after-start.
+        // For example, 6, 2, "1", "1", "10", "3", "1" with nothing else chosen gives
+        // "6#2#1#1#10#3#1#0#0#0#0#0".
         string args = GameSDK.playType + "#" + bankerIndex + "#" + lsRateTypeArray[rateIndex] + "#"
                       + lsDifen[difenIndex] + "#" + lsJushu[jushuIndex] + "#"
                       + (paytypeIndex == 0 ? lsYuanbao[jushuIndex] : lsAAYuanbao[jushuIndex]) + "#"
@@ -593,7 +593,6 @@ public class UICreateDesk2 : MonoBehaviour
         // Banker type values are toggle indices 0 to 4, so "0#2" enables rule0 and rule2 only.
         for (int i = 0; i < lsBankerType.Length; i++)
         {
-            lsBankerArray.Add(lsBankerType[i]);
             togBankerRule[int.Parse(lsBankerType[i])].gameObject.SetActive(true);
         }
 
