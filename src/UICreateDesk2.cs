@@ -351,12 +351,12 @@ public class UICreateDesk2 : MonoBehaviour
     //post参数创建vip房间
     IEnumerator CreatVIPDesk()
     {
-        WWWForm from = new WWWForm();
-        from.AddField("gameid",GameConfig.GameId);
-        from.AddField("username", GameSDK.GetUid(MessageLogic.MyGameInfo.userid));
-        from.AddField("groupid", "0");
-        from.AddField("tableName", "0");
-        from.AddField("bnear", "0");
+        WWWForm form = new WWWForm();
+        form.AddField("gameid",GameConfig.GameId);
+        form.AddField("username", GameSDK.GetUid(MessageLogic.MyGameInfo.userid));
+        form.AddField("groupid", "0");
+        form.AddField("tableName", "0");
+        form.AddField("bnear", "0");
         Debug.Log("牛牛类型#选庄类型#倍率类型#底分#局数#钻石#支付类型#ip限制#上庄底分#特殊牌型#癞子#开始后禁止加入");
         // Fields are joined with '#' in this order: play type, banker (the chosen rule's toggle
         // index, which is its type), rate, base score, rounds, diamonds, pay type, a fixed "0" for
@@ -371,9 +371,9 @@ public class UICreateDesk2 : MonoBehaviour
                       + (togBanEnterWhileStart.value ? 1 : 0);
 
         Debug.Log("发送创建房间数据:" + args);
-        from.AddField("arguments", args);
+        form.AddField("arguments", args);
 
-        WWW www = new WWW(GameConfig.URL_CreatDesk, from);
+        WWW www = new WWW(GameConfig.URL_CreatDesk, form);
 
         yield return www;
 

@@ -279,7 +279,7 @@ public class UIDetails : MonoBehaviour
                             // A bet of exactly "0" marks the banker.
                             bool isBanker = bet == "0";
                             string endScore = (string)recordData["defen"];
-                            Debug.Log("IeRoundDetail" + i + " uid:" + uid + " nick:" + nick + " poker:" + poker + " pattern:" + pattern + " steiId:" + siteId + " bet:" + bet + " isBanker:" + isBanker + " endScore:" + endScore);
+                            Debug.Log("IeRoundDetail" + i + " uid:" + uid + " nick:" + nick + " poker:" + poker + " pattern:" + pattern + " siteId:" + siteId + " bet:" + bet + " isBanker:" + isBanker + " endScore:" + endScore);
 
                             string name = nick;
                             // Uses the same slot rule as the table list: local player in slot 0,
@@ -468,7 +468,7 @@ public class UIDetails : MonoBehaviour
 
         _UILoadWait.HideUI();
         Debug.Log("ReplayIE url=" + url);
-        Debug.Log("DetReplayIEailsIE result=" + www.text);
+        Debug.Log("ReplayIE result=" + www.text);
 
         if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
         {
