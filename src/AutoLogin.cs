@@ -70,7 +70,7 @@ public class AutoLogin
         int randsex = rand() % (2);
 
 
-        string nickname = LowerStr.ToString().Substring(0, 6);
+        string nickname = LowerStr.Substring(0, 6);
 
         return account + "|" + nickname + "|" + pwdmingwen + "|" +randsex + "|" + randicon;
     }

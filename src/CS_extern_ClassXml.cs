@@ -137,8 +137,7 @@ public class ErrorCode : MonoBehaviour
         {
             if (xmlElement.GetAttribute("Id").Equals(i + ""))
             {
-                string value = xmlElement.GetAttribute("text");
-                return value;
+                return xmlElement.GetAttribute("text");
             }
         }
         return "-2";
@@ -150,8 +149,7 @@ public class ErrorCode : MonoBehaviour
         {
             if (xmlElement.GetAttribute("Id").Equals(i + ""))
             {
-                string value = xmlElement.GetAttribute("text");
-                return value;
+                return xmlElement.GetAttribute("text");
             }
         }
         return string.Empty;
@@ -163,8 +161,7 @@ public class ErrorCode : MonoBehaviour
         {
             if (xmlElement.GetAttribute("Id").Equals(i))
             {
-                string value = xmlElement.GetAttribute("text");
-                return value;
+                return xmlElement.GetAttribute("text");
             }
         }
         return string.Empty;
@@ -193,7 +190,7 @@ public class FixScreenCameraRatio : MonoBehaviour
         // 设计宽高比例
         float designRatio = FixScreenRatioW / FixScreenRatioH;
         // 实际宽高比
-        float screenRatio = (float)Screen.width / (float)Screen.height;
+        float screenRatio = (float)Screen.width / Screen.height;
         // 计算比率关系
         float ratio = screenRatio / designRatio;
 

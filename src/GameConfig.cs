@@ -54,8 +54,7 @@ public class GameConfig
     {
         Debug.Log("InitGameConfig");
         TextAsset t = HallResHelper.LoadTexgAsset("Chinese/gameconfig");
-        GameConfigXML config = (GameConfigXML)XMlDesSer.XmlDeserialize<GameConfigXML>(t.text);
-        configxml = config;
+        configxml = (GameConfigXML)XMlDesSer.XmlDeserialize<GameConfigXML>(t.text);
 
         string[] sound1 = configxml.Player_Sound1.Split(',');
         string[] sound2 = configxml.Player_Sound2.Split(',');

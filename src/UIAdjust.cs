@@ -33,16 +33,16 @@ public class UIAdjust : MonoBehaviour {
 
         // For example, 2048x1536 gives 1.333, so the scale is 1.333/1.778 = 0.75; a 16:9 screen
         // gives a scale of 1.
-        float ratio = (float)width / height;
+        float ratio = width / height;
 
         if (standardRatio > ratio)
         {
             //防止背景露出
-            camera.transform.localScale = new Vector3((float)(ratio / standardRatio), (float)(ratio / standardRatio), (float)(ratio / standardRatio));
+            camera.transform.localScale = new Vector3(ratio / standardRatio, ratio / standardRatio, ratio / standardRatio);
         }
         else
         {
-            camera.transform.localScale = new Vector3((float)(ratio / standardRatio), (float)(ratio / standardRatio), (float)(ratio / standardRatio));
+            camera.transform.localScale = new Vector3(ratio / standardRatio, ratio / standardRatio, ratio / standardRatio);
         }
     }
 

@@ -63,7 +63,6 @@ public class UICreateDesk : MonoBehaviour
             objTipsContent.SetActive(false);
             _UILoadWait = transform.FindChild("LoadWait").GetComponent<LoadWaitMsg>();
             _UILoadWait.Init();
-            GameObject _goBg = transform.FindChild("Bg").gameObject;
 
             for (int i = 0; i < 2; i++)
             {
@@ -258,7 +257,7 @@ public class UICreateDesk : MonoBehaviour
         }
        
         // The default string is '#'-separated: index 1 is the stake, 2 the round count, 3 a
-        // diamond value that is read but not used, 4 the banker-rule index, 5 the multiplier
+        // diamond value that is not used, 4 the banker-rule index, 5 the multiplier
         // index, and the optional 6 is a one-based payment mode. Fewer than six fields leaves
         // every toggle unset.
         string[] bufArray = GameSDK.lsDefault.Split(new char[] { '#' });
@@ -271,7 +270,6 @@ public class UICreateDesk : MonoBehaviour
             ToggleOnClick(togDifen[difenIndex].gameObject);
 
             string jushu = bufArray[2];
-            string yuanbao = bufArray[3];
             
             jushuIndex = GetIndexByList(jushu, lsJushu);
             for (int i = 0; i < lsDifen.Count; i++)
@@ -479,8 +477,7 @@ public class UICreateDesk : MonoBehaviour
             string result = jsd["result"].ToString();
             if (result.Equals("200"))
             {
-                JsonData jsdList = jsd["record"];
-                string key = jsdList.ToString();
+                string key = jsd["record"].ToString();
                 // The server's record is the table key used to join the newly created table.
                 MessageLogic.SendMsg_2_106(key);
                 // The chosen multiplier must be numeric since it is parsed here for the pattern

@@ -51,8 +51,8 @@ public class UICreateDesk2 : MonoBehaviour
 
     private LoadWaitMsg _UILoadWait;
 
-    private UnityEngine.Color32 selectedColor = new UnityEngine.Color32(0xFF, 0x6D, 0x15, 0xFF);
-    private UnityEngine.Color32 normalColor = new UnityEngine.Color32(0x7D, 0x2F, 0x00, 0xFF);
+    private Color32 selectedColor = new Color32(0xFF, 0x6D, 0x15, 0xFF);
+    private Color32 normalColor = new Color32(0x7D, 0x2F, 0x00, 0xFF);
     private bool isInit = false;
 
     /// <summary>
@@ -79,8 +79,6 @@ public class UICreateDesk2 : MonoBehaviour
 
             _UILoadWait= transform.Find("LoadWait").GetComponent<LoadWaitMsg>();
             _UILoadWait.Init();
-
-            var panelTop = transform.FindChild("Bg").gameObject;
 
             for (int i = 0; i < 2; i++)
             {
@@ -393,8 +391,7 @@ public class UICreateDesk2 : MonoBehaviour
             // showing here.
             if (result.Equals("200"))
             {
-                JsonData jsdList = jsdArray["record"];
-                string key = jsdList.ToString();
+                string key = jsdArray["record"].ToString();
                 MessageLogic.SendMsg_2_106(key);
                 UIPatternTip.Self.SetRate(int.Parse(lsRateTypeArray[rateIndex]));
             }
@@ -627,7 +624,6 @@ public class UICreateDesk2 : MonoBehaviour
             ToggleOnClick(togDifen[difenIndex].gameObject);
             //设置默认局数
             string defaultJuShu = defaultArgs[2];
-            string defaultYuanBao = defaultArgs[3];
             jushuIndex = GetIndexByList(defaultJuShu, lsJushu);
 
             for (int i = 0; i < lsDifen.Count; i++)

@@ -281,13 +281,12 @@ public class UIDetails : MonoBehaviour
                             string endScore = (string)recordData["defen"];
                             Debug.Log("IeRoundDetail" + i + " uid:" + uid + " nick:" + nick + " poker:" + poker + " pattern:" + pattern + " siteId:" + siteId + " bet:" + bet + " isBanker:" + isBanker + " endScore:" + endScore);
 
-                            string name = nick;
                             // Uses the same slot rule as the table list: local player in slot 0,
                             // others shifted right until that player is found.
                             int index = isSettedMe ? i : i + 1;
                             if (uid.Equals(Desk.Me.Uid.ToString()))
                             {
-                                detail.names[0] = name;
+                                detail.names[0] = nick;
                                 detail.pokers[0] = poker;
                                 // The card type must be a number from 0 to 255, or byte.Parse
                                 // throws.
@@ -298,7 +297,7 @@ public class UIDetails : MonoBehaviour
                             }
                             else
                             {
-                                detail.names[index] = name;
+                                detail.names[index] = nick;
                                 detail.pokers[index] = poker;
                                 detail.patterns[index] = byte.Parse(pattern);
                                 detail.isBanker[index] = isBanker;
@@ -539,12 +538,7 @@ public class UIDetails : MonoBehaviour
     {
         isLerping = true;
 
-        // 是否是初始位置
-        bool isBegining = false;
-        if (!isBegining)
-        {
-            height -= spTextBg.height;
-        }
+        height -= spTextBg.height;
         // Compares the change in height, not the target, with the current height. If it is
         // smaller, the callback runs at once and nothing moves.
         if (height < spTextBg.height)
@@ -556,17 +550,16 @@ public class UIDetails : MonoBehaviour
             }
             yield break;
         }
-        int originH = isBegining ? 0 : spTextBg.height;
+        int originH = spTextBg.height;
         float curTime = .0f;
 
-        List<UIDetailsItem> lsItems = lsDetailsItems;
         // Positions are saved once at the start so each frame sets an absolute offset and rounding
         // errors do not build up.
-        Vector2[] originPos = new Vector2[lsItems.Count];
+        Vector2[] originPos = new Vector2[lsDetailsItems.Count];
 
-        for (int i = 0; i < lsItems.Count; i++)
+        for (int i = 0; i < lsDetailsItems.Count; i++)
         {
-            originPos[i] = lsItems[i].transform.localPosition;
+            originPos[i] = lsDetailsItems[i].transform.localPosition;
         }
 
         while (curTime < totalTime)
@@ -582,12 +575,12 @@ public class UIDetails : MonoBehaviour
             }
             spTextBg.height = h + originH;
             
-            for (int i = 0; i < lsItems.Count; i++)
+            for (int i = 0; i < lsDetailsItems.Count; i++)
             {
                 // Only rows below this row's own item move. Rows above it stay where they are.
-                if (lsItems[i].transform.localPosition.y < spTextBg.transform.parent.localPosition.y)
+                if (lsDetailsItems[i].transform.localPosition.y < spTextBg.transform.parent.localPosition.y)
                 {
-                    lsItems[i].transform.localPosition = originPos[i] - new Vector2(0, h);
+                    lsDetailsItems[i].transform.localPosition = originPos[i] - new Vector2(0, h);
                 }
             }
             yield return null;
@@ -612,12 +605,11 @@ public class UIDetails : MonoBehaviour
         float height = spTextBg.height;
         float curTime = .0f;
 
-        List<UIDetailsItem> lsItems = lsDetailsItems;
-        Vector2[] originPos = new Vector2[lsItems.Count];
+        Vector2[] originPos = new Vector2[lsDetailsItems.Count];
 
-        for (int i = 0; i < lsItems.Count; i++)
+        for (int i = 0; i < lsDetailsItems.Count; i++)
         {
-            originPos[i] = lsItems[i].transform.localPosition;
+            originPos[i] = lsDetailsItems[i].transform.localPosition;
         }
 
         while (curTime < totalTime)
@@ -633,13 +625,13 @@ public class UIDetails : MonoBehaviour
 
             spTextBg.height = h;
 
-            for (int i = 0; i < lsItems.Count; i++)
+            for (int i = 0; i < lsDetailsItems.Count; i++)
             {
-                if (lsItems[i].transform.localPosition.y < spTextBg.transform.parent.localPosition.y)
+                if (lsDetailsItems[i].transform.localPosition.y < spTextBg.transform.parent.localPosition.y)
                 {
                     // Uses the offset from the saved start positions, so each frame replaces the
                     // previous offset instead of adding to it.
-                    lsItems[i].transform.localPosition = originPos[i] + new Vector2(0, height - h);
+                    lsDetailsItems[i].transform.localPosition = originPos[i] + new Vector2(0, height - h);
                 }
             }
             yield return null;
@@ -659,12 +651,11 @@ public class UIDetails : MonoBehaviour
     /// </summary>
     void QuickCloseText(UISprite spTextBg, int _height)
     {
-        List<UIDetailsItem> lsItems = lsDetailsItems;
-        for (int i = 0; i < lsItems.Count; i++)
+        for (int i = 0; i < lsDetailsItems.Count; i++)
         {
-            if (lsItems[i].transform.localPosition.y < spTextBg.transform.parent.localPosition.y)
+            if (lsDetailsItems[i].transform.localPosition.y < spTextBg.transform.parent.localPosition.y)
             {
-                lsItems[i].transform.localPosition = lsItems[i].transform.localPosition + new Vector3(0, spTextBg.height - _height);
+                lsDetailsItems[i].transform.localPosition = lsDetailsItems[i].transform.localPosition + new Vector3(0, spTextBg.height - _height);
             }
         }
     }

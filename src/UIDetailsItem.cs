@@ -111,7 +111,7 @@ public class UIDetailsItem : MonoBehaviour
         // Rows start hidden and only appear when SetDetailItem gives them data.
         Visible = false;
 
-        objBg.GetComponent<UISprite>().height = iOriginDetailHeight;
+        spBg.height = iOriginDetailHeight;
 
         SetDetail(false);
     }
