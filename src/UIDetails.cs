@@ -90,7 +90,7 @@ public class UIDetails : MonoBehaviour
         {
             GameObject go = Instantiate(itemPrefab) as GameObject;
             go.transform.parent = gridTran;
-            go.transform.localPosition = new Vector3(0, -(70) * (oldNum + i), 0);
+            go.transform.localPosition = new Vector3(0, -iCloseDetailHeight * (oldNum + i), 0);
             go.transform.localScale = Vector3.one;
             UIDetailsItem item = go.GetComponent<UIDetailsItem>();
             item.Init();
